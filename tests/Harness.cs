@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using ElectionParser;
 using MySql.Data.MySqlClient;
 using Xunit;
 
