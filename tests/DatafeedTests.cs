@@ -33,8 +33,7 @@ namespace ElectionParser.Tests
 				Assert.StartsWith("Report Queue: 0, Last Report: ", harness.Control<ToolStripStatusLabel>("toolStripStatusLabel").Text);
 
 				harness.Stop();
-				harness.Feed.Kill();
-				Assert.Contains("Request F", harness.Feed.StandardOutput.ReadToEnd());
+				Assert.True(Harness.Pump(() => harness.FeedSaid("Request F")));
 			}
 		}
 

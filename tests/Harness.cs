@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using MySql.Data.MySqlClient;
@@ -25,6 +26,7 @@ namespace ElectionParser.Tests
 		public FormMain			Form;
 		public Process			Feed;
 		public int				FeedPort;
+		private StringBuilder	m_feedOutput	= new StringBuilder();
 
 		/// <summary>
 		/// A new election database for the date with two ridings: 101 (ID 1) with a LIB, a PC, two IND
@@ -103,10 +105,21 @@ namespace ElectionParser.Tests
 			info.UseShellExecute = false;
 			info.RedirectStandardOutput = true;
 			this.Feed = Process.Start(info);
-			this.Feed.StandardOutput.ReadLine();
+			this.Feed.OutputDataReceived += (sender, e) => { lock (m_feedOutput) m_feedOutput.AppendLine(e.Data); };
+			this.Feed.BeginOutputReadLine();
+			Assert.True(Pump(() => this.FeedSaid("listening")));
 			if (this.Form == null)
 				this.Show();
 			Control<Button>("btnStartDatafeed").PerformClick();
+		}
+
+		/// <summary>
+		/// True once the feed stand-in has printed the text.
+		/// </summary>
+		public bool FeedSaid(string text)
+		{
+			lock (m_feedOutput)
+				return m_feedOutput.ToString().Contains(text);
 		}
 
 		/// <summary>
