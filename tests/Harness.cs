@@ -82,13 +82,12 @@ namespace ElectionParser.Tests
 		/// <summary>
 		/// Opens the main window as Program.Main does, reading the settings file in its Load.
 		/// </summary>
-		public FormMain Show()
+		public void Show()
 		{
 			SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			this.Form = new FormMain();
 			this.Form.Show();
 			Application.DoEvents();
-			return this.Form;
 		}
 
 		/// <summary>
