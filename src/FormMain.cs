@@ -234,7 +234,7 @@ namespace ElectionParser
 		private void bgWorkerReadBuffer_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
 			// If the socket read returned because it was unable to connect
-			// to the socket, create a timer to reconnect after the delay.
+			// to the socket, or the feed closed it, create a timer to reconnect after the delay.
 			//
 			if ( m_running )
 				this.timerStartSocket.Start();
@@ -353,6 +353,13 @@ namespace ElectionParser
 						st.Receive(buffer);
 						latestBuffer = Encoding.ASCII.GetString(buffer).Trim();
 						ErrorLog.Log(ErrorLogType.DebugOnly, string.Format("bgWorkerReadBuffer data received: {0}", latestBuffer) );
+					}
+					else if (st.Poll(0, SelectMode.SelectRead) && st.Available == 0)
+					{
+						// Readable with nothing to read means the feed closed the connection. Returning
+						// lets RunWorkerCompleted start timerStartSocket, which reconnects.
+						ErrorLog.Log("Datafeed connection closed");
+						return;
 					}
 
 					// Check for data

@@ -109,7 +109,7 @@ namespace ElectionParser.Tests
 		}
 
 		[Fact]
-		public void FailedConnectionIsLoggedAndRetried()
+		public void FailedOrDroppedConnectionIsLoggedAndRetried()
 		{
 			using (Harness harness = new Harness(DateTime.Today))
 			{
@@ -118,6 +118,15 @@ namespace ElectionParser.Tests
 
 				Assert.True(Harness.Pump(() => harness.Control<Timer>("timerStartSocket").Enabled));
 				Assert.Contains("Could not connect to datafeed", File.ReadAllText(ErrorLog.CurrentLogFile));
+			}
+			using (Harness harness = new Harness(DateTime.Today))
+			{
+				harness.Start("[R;0;0;0;102;0;4;4;0;0;0;L;50;P;60]\n");
+				Assert.True(harness.WaitFor(VOTES, "0 0 0 0 0 0 50 60"));
+				harness.Feed.Kill();
+
+				Assert.True(Harness.Pump(() => harness.Control<Timer>("timerStartSocket").Enabled));
+				Assert.Contains("Datafeed connection closed", File.ReadAllText(ErrorLog.CurrentLogFile));
 			}
 		}
 	}
