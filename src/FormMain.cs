@@ -220,6 +220,15 @@ namespace ElectionParser
 			this.btnStartDatafeed.Text			= "Start Reading Datafeed";
 			this.btnStartDatafeed.BackColor		= Color.Lime;
 
+			// The worker also ends on an error it does not catch; the socket read and its reconnect
+			// timer stop with it, so the button's next click starts the feed again.
+			if (e.Error != null)
+				ErrorLog.Log(ErrorLogType.Exception, "bgWorkerReadFeed_DoWork(): " + e.Error.Message);
+			m_running = false;
+			this.timerStartSocket.Stop();
+			this.bgWorkerReadBuffer.CancelAsync();
+			comboBoxConsortiumFeed.Enabled = preferencesToolStripMenuItem.Enabled = true;
+
 			// Disconnect from database
 			//
 			DBDisconnect();

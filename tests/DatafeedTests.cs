@@ -129,5 +129,24 @@ namespace ElectionParser.Tests
 				Assert.Contains("Datafeed connection closed", File.ReadAllText(ErrorLog.CurrentLogFile));
 			}
 		}
+
+		[Fact]
+		public void FeedWorkerErrorStopsSocketReadSoStartStartsAgain()
+		{
+			using (Harness harness = new Harness(DateTime.Today))
+			{
+				Harness.Sql("RENAME TABLE datafeed_report TO datafeed_report_gone");
+				harness.Start("[R;0;0;0;102;0;4;4;0;0;0;L;50;P;60]\n");
+
+				Assert.True(Harness.Pump(() => harness.FeedSaid("Request F")));
+				Assert.False(harness.Control<bool>("m_running"));
+				Assert.Equal("Start Reading Datafeed", harness.Control<Button>("btnStartDatafeed").Text);
+
+				Harness.Sql("RENAME TABLE datafeed_report_gone TO datafeed_report");
+				Assert.True(Harness.Pump(() => !harness.Control<System.ComponentModel.BackgroundWorker>("bgWorkerReadBuffer").IsBusy));
+				harness.Control<Button>("btnStartDatafeed").PerformClick();
+				Assert.True(harness.WaitFor(VOTES, "0 0 0 0 0 0 50 60"));
+			}
+		}
 	}
 }
