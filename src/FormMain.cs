@@ -1095,8 +1095,11 @@ namespace ElectionParser
 		/// </summary>
 		private void DBInit()
 		{
-			string connString = "data source=" + Globals.MySQLServer + ";user id=" + Globals.MySQLUserid + ";password=" + Globals.MySQLPassword + ";database=" + Globals.DatabaseName + ";port=" + Globals.MySQLPort + ";Connect Timeout=30;Default Command Timeout=60;CharSet=utf8mb4";
-			m_dbConn = new MySqlConnection(connString);
+			// The builder quotes a user id or password that holds a ';' or a quote.
+			MySqlConnectionStringBuilder connString = new MySqlConnectionStringBuilder("data source=" + Globals.MySQLServer + ";database=" + Globals.DatabaseName + ";port=" + Globals.MySQLPort + ";Connect Timeout=30;Default Command Timeout=60;CharSet=utf8mb4");
+			connString.UserID = Globals.MySQLUserid;
+			connString.Password = Globals.MySQLPassword;
+			m_dbConn = new MySqlConnection(connString.ConnectionString);
 			m_dbCommand.CommandType = CommandType.Text;
 			// m_dbCommand follows each new connection; the feed's other commands are created
 			// against m_dbConn when the feed starts.

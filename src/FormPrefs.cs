@@ -588,12 +588,14 @@ namespace ElectionParser
 		/// </summary>
 		void DBInit()
 		{
-			// Connection String.
-			string cs = "data source=" + Globals.MySQLServer + ";user id=" + Globals.MySQLUserid + ";password=" + Globals.MySQLPassword +
-				";database=" + Globals.DatabaseName + ";port=" + Globals.MySQLPort + ";Connect Timeout=30;Default Command Timeout=60;CharSet=utf8mb4";
+			// Connection String. The builder quotes a user id or password that holds a ';' or a quote.
+			MySqlConnectionStringBuilder cs = new MySqlConnectionStringBuilder("data source=" + Globals.MySQLServer +
+				";database=" + Globals.DatabaseName + ";port=" + Globals.MySQLPort + ";Connect Timeout=30;Default Command Timeout=60;CharSet=utf8mb4");
+			cs.UserID = Globals.MySQLUserid;
+			cs.Password = Globals.MySQLPassword;
 
 			// Create the connection object for MySQL database
-			m_dbConn = new MySqlConnection(cs);
+			m_dbConn = new MySqlConnection(cs.ConnectionString);
 			m_dbCommand.Connection = m_dbConn;
 		}
 

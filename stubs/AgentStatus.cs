@@ -32,7 +32,10 @@ namespace ReaderUtils
 		/// </summary>
 		public AgentStatus(string server, int port, string database, string userid, string password)
 		{
-			m_connectionString = "data source=" + server + ";port=" + port + ";database=" + database + ";user id=" + userid + ";password=" + password;
+			MySqlConnectionStringBuilder connectionString = new MySqlConnectionStringBuilder("data source=" + server + ";port=" + port + ";database=" + database);
+			connectionString.UserID = userid;
+			connectionString.Password = password;
+			m_connectionString = connectionString.ConnectionString;
 		}
 
 		#endregion
