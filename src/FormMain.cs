@@ -126,8 +126,9 @@ namespace ElectionParser
 
 			// Start the heartbeat
 			//
-			int port = 3306;
-			Int32.TryParse(Globals.MySQLPort, out port);
+			int port;
+			if (!Int32.TryParse(Globals.MySQLPort, out port))
+				port = 3306;
 			m_agentStatus = new ReaderUtils.AgentStatus ( Globals.MySQLServer, port, Globals.DatabaseName, Globals.MySQLUserid, Globals.MySQLPassword );
 			m_agentStatus.ModuleName = "Elector";
 			m_agentStatus.HeartBeat(true, "Application Launched", 2);
@@ -1196,8 +1197,9 @@ namespace ElectionParser
 
 				// Restart the heartbeat
 				//
-				int port = 3306;
-				Int32.TryParse(Globals.MySQLPort, out port);
+				int port;
+				if (!Int32.TryParse(Globals.MySQLPort, out port))
+					port = 3306;
 				m_agentStatus = new ReaderUtils.AgentStatus ( Globals.MySQLServer, port, Globals.DatabaseName, Globals.MySQLUserid, Globals.MySQLPassword );
 				m_agentStatus.ModuleName = "Elector";
 			}

@@ -521,10 +521,12 @@ namespace ElectionParser
 			Globals.consortiumManualBackupIP = textBoxConsortiumManualBackupIP.Text;
 			Globals.consortiumMergeMainIP = textBoxConsortiumMergeMainIP.Text;
 			Globals.consortiumMergeBackupIP = textBoxConsortiumMergeBackupIP.Text;
-			// TryParse stores 0 when the text is not a whole number, so "80a" or an empty box
-			// saves port 0.
-			Int32.TryParse(textBoxConsortiumPort.Text, out Globals.consortiumPort);
-			Int32.TryParse(textBoxConsortiumMergePort.Text, out Globals.consortiumMergePort);
+			// A port box that is empty or not a whole number keeps the port already set.
+			int port;
+			if (Int32.TryParse(textBoxConsortiumPort.Text, out port))
+				Globals.consortiumPort = port;
+			if (Int32.TryParse(textBoxConsortiumMergePort.Text, out port))
+				Globals.consortiumMergePort = port;
 			Globals.electionDate = dateTimePickerElectionDate.Value;
 			Globals.writeTimelineData = checkBoxWriteTimelineData.Checked;
 			DialogResult = DialogResult.OK;
