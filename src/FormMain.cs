@@ -468,9 +468,9 @@ namespace ElectionParser
 		private void bgWorkerReadFeed_DoWork(object sender, DoWorkEventArgs e)
 		{
 			// ridings maps feed riding number to database riding ID. partyLookups maps feed party
-			// character to party ID, and partyIDLoopkups maps the other way.
+			// character to party ID, and partyIDLookups maps the other way.
 			Dictionary<string,int>			partyLookups			= new Dictionary<string, int>();
-			Dictionary<int,string>			partyIDLoopkups			= new Dictionary<int, string>();
+			Dictionary<int,string>			partyIDLookups			= new Dictionary<int, string>();
 			Dictionary<int,int>				ridings					= new Dictionary<int,int>();
 			Dictionary<int,Dictionary<int,int>>	ridingCandidateLookups	= new Dictionary<int, Dictionary<int, int>>();
 			List<int>						parties					= new List<int>();
@@ -557,7 +557,7 @@ namespace ElectionParser
 									if (!reader.IsDBNull(1))
 										datafeedChar	= reader.GetString(1);
 									partyLookups.Add(datafeedChar, partyID);
-									partyIDLoopkups.Add(partyID, datafeedChar);
+									partyIDLookups.Add(partyID, datafeedChar);
 								}
 							}
 						}
@@ -628,12 +628,12 @@ namespace ElectionParser
 											// Only IND and NA may repeat within a riding; a second
 											// candidate of any other party is not added to the
 											// lookup.
-											if (partyIDLoopkups[partyID] == "IND")
+											if (partyIDLookups[partyID] == "IND")
 											{
 												naSeq--;
 												ridingCandidateLookups[ridingID].Add(naSeq, candidateID);
 											}
-											else if (partyIDLoopkups[partyID] == "NA")
+											else if (partyIDLookups[partyID] == "NA")
 											{
 												indSeq--;
 												ridingCandidateLookups[ridingID].Add(indSeq, candidateID);
@@ -660,7 +660,7 @@ namespace ElectionParser
 
 						// Seeds the per-riding leaders from votes already stored, so after a
 						// restart the party totals continue from the database state.
-						Dictionary<int,string> partyLeadings = GetCurrentState(partyIDLoopkups, ridings, parties);
+						Dictionary<int,string> partyLeadings = GetCurrentState(partyIDLookups, ridings, parties);
 
 						// Read the queue of reports forever, or until the worker thread is cancelled
 						//
@@ -870,7 +870,7 @@ namespace ElectionParser
 											if (leadingPartyChar != partyLeadings[ridingID])
 											{
 												partyLeadings[ridingID] = leadingPartyChar;
-												this.UpdatePartyTotals(partyLookups, partyLeadings, parties, partyIDLoopkups);
+												this.UpdatePartyTotals(partyLookups, partyLeadings, parties, partyIDLookups);
 											}
 										}
 										else if (partyLeadings[ridingID].Length > 0)
@@ -878,7 +878,7 @@ namespace ElectionParser
 											// Here, string.Empty is tied which was not what is reflected in the party totals
 											//
 											partyLeadings[ridingID] = leadingPartyChar;
-											this.UpdatePartyTotals(partyLookups, partyLeadings, parties, partyIDLoopkups);
+											this.UpdatePartyTotals(partyLookups, partyLeadings, parties, partyIDLookups);
 										}
 
 										// Save data
@@ -903,7 +903,7 @@ namespace ElectionParser
 		/// <param name="partyLookups">A dictionary indexed by party character returning the database party ID.</param>
 		/// <param name="partyLeadings">A list of parties leading in each riding indexed by riding ID.</param>
 		/// <param name="parties">A list of all parties.</param>
-		private void UpdatePartyTotals(Dictionary<string,int> partyLookups, Dictionary<int,string> partyLeadings, List<int> parties, Dictionary<int, string> partyIDLoopkups)
+		private void UpdatePartyTotals(Dictionary<string,int> partyLookups, Dictionary<int,string> partyLeadings, List<int> parties, Dictionary<int, string> partyIDLookups)
 		{
 			// Counts, for each party, the ridings it leads. Every value in partyLeadings must be a
 			// key of partyLookups. The new totals replace m_prevPartyTotals only after the write
@@ -938,7 +938,7 @@ namespace ElectionParser
 							this.m_dbCommandUpdatePartyLeading.Parameters["@leading"].Value = leading;
 							this.m_dbCommandUpdatePartyLeading.Parameters["@id"].Value = party;
 							this.m_dbCommandUpdatePartyLeading.ExecuteNonQuery();
-							ErrorLog.Log(ErrorLogType.DebugOnly, string.Format("Party totals update. Party: {0}, Leading: {1}", partyIDLoopkups[party], leading));
+							ErrorLog.Log(ErrorLogType.DebugOnly, string.Format("Party totals update. Party: {0}, Leading: {1}", partyIDLookups[party], leading));
 						}
 					}
 					catch (Exception ex)
