@@ -597,8 +597,8 @@ namespace ElectionParser
 							// last name and first name, so in a riding with three IND candidates
 							// the alphabetically first keeps the party ID and the next two get -1
 							// and -2. The vote loop below must rebuild exactly these keys.
-							int naSeq = 0;
-							int indSeq = -9;
+							int indSeq = 0;
+							int naSeq = -9;
 							m_dbCommand.CommandText = "SELECT ID, cnd_ridingID, cnd_partyID FROM elc_candidates WHERE cnd_date = @date ORDER BY cnd_ridingID, cnd_lastname, cnd_firstname";
 							m_dbCommand.Parameters.Clear();
 							m_dbCommand.Parameters.AddWithValue("@date", electionDate);
@@ -615,8 +615,8 @@ namespace ElectionParser
 										currentRidingID = ridingID;
 										// Rows are ordered by riding, so a change of cnd_ridingID
 										// starts a new riding's numbering.
-										naSeq = 0;	// Reset the sequence numbering for this riding
-										indSeq = -9;
+										indSeq = 0;	// Reset the sequence numbering for this riding
+										naSeq = -9;
 									}
 									int partyID = reader.GetInt32(2);
 									if (ridingCandidateLookups.ContainsKey(ridingID))
@@ -630,13 +630,13 @@ namespace ElectionParser
 											// lookup.
 											if (partyIDLookups[partyID] == "IND")
 											{
-												naSeq--;
-												ridingCandidateLookups[ridingID].Add(naSeq, candidateID);
+												indSeq--;
+												ridingCandidateLookups[ridingID].Add(indSeq, candidateID);
 											}
 											else if (partyIDLookups[partyID] == "NA")
 											{
-												indSeq--;
-												ridingCandidateLookups[ridingID].Add(indSeq, candidateID);
+												naSeq--;
+												ridingCandidateLookups[ridingID].Add(naSeq, candidateID);
 											}
 										}
 										else
